@@ -1,0 +1,7 @@
+/// <summary>
+/// Implemented by objects that need to release their interpreter namespace on request.
+/// </summary>
+public interface INamespaceDisposer
+{
+    void DisposeOfNamespace();
+}

@@ -1,0 +1,66 @@
+using System.Collections;
+
+namespace Telsalin.Data
+{
+    /// Implement a simple, APL-Data object enumerator.
+    public class DataEnumerator : IEnumerator
+    {
+	private object	current;	// Current item
+	private int	index;	// index of current item
+	private int	count;	// item count
+	private DataBoundHandler comm;	// comm object
+
+	// Constructor
+        internal DataEnumerator(	int _count,
+					DataBoundHandler _comm)
+        {
+			count = _count;
+			comm = _comm;
+			Reset();
+	}
+
+	/// The current item
+	virtual public object Current
+	{
+		get
+		{
+			// Fetches lazily and caches; an item that really is null is fetched again on each
+			// read.
+			if (null == current)
+			{
+				DataBoundHandler 
+					l = comm;
+
+				current = l.HandlerGetItem(l._name,index);
+			}
+
+			return(current);
+		}
+	}
+
+	/// Move to the next item
+	virtual public bool MoveNext()
+	{
+		int c = index + 1;
+		int l = count;
+
+		// Index is capped at count, so a finished enumerator stays finished: with count 3, index
+		// moves 0,1,2,3 and then stays at 3 returning false.
+		int i = ((l < c)
+			? l
+			: c);
+
+		index = i;
+		current = null;
+		return(i < l);
+	}
+
+	/// forget where you are
+	virtual public void Reset()
+	{
+		// -1 puts the enumerator before the first item, so the first MoveNext lands on index 0.
+		index = -1;
+		current = null;
+	}
+    }
+}
