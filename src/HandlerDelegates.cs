@@ -254,3 +254,10 @@ del_RunmOperator(void* pThis,sTelsalinInterfaces* sdyalog, LOCALP* args, tagGCHA
 
 internal unsafe delegate int
 del_SameReference(void* pThis,sTelsalinInterfaces* sdyalog, tagGCHANDLE* first, tagGCHANDLE* second);
+
+/// <summary>
+/// The interpreter's data request: one operation (DataBoundHandler.Op*) on a variable of the
+/// handler id. Values cross as GC handles; the int result is that of add, index-of and count.
+/// </summary>
+internal unsafe delegate int
+del_DataRequest(sTelsalinInterfaces* sdyalog, int id, int op, byte* name, int index, tagGCHANDLE* value, tagGCHANDLE** result);
