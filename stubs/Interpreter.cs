@@ -34,14 +34,19 @@ public unsafe class Interpreter
 		{
 			object value;
 
-			_vars.TryGetValue(id + " " + name, out value);
+			_vars.TryGetValue(Key(id, name), out value);
 			return(value);
 		}
 		set
 		{
-			_vars[id + " " + name] = value;
+			_vars[Key(id, name)] = value;
 			Changed(id, -1, name);
 		}
+	}
+
+	static string Key(int id, string name)
+	{
+		return(id + " " + name);
 	}
 
 	// Binds the list variable name of id to a new list handler.
@@ -174,7 +179,7 @@ public unsafe class Interpreter
 			if (null == v && null != list)
 				list.Clear();
 			else
-				_vars[id + " " + n] = v;
+				_vars[Key(id, n)] = v;
 			break;
 		}
 		Changed(id, index, n);
