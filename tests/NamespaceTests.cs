@@ -38,6 +38,8 @@ public class NamespaceTests
 
 		DataBoundNamespace untyped = apl.BindNamespace(6, "other", 0, "x");
 		Assert.Equal(typeof(object), TypeDescriptor.GetProperties(untyped)["x"].PropertyType);
+		Assert.Same(TypeDescriptor.GetProperties(untyped)["x"], ((ICustomTypeDescriptor)untyped).GetDefaultProperty());
+		Assert.Null(((ICustomTypeDescriptor)apl.BindNamespace(8, "none", 0)).GetDefaultProperty());
 	}
 
 	[Fact]

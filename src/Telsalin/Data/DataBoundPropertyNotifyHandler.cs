@@ -164,8 +164,8 @@ namespace Telsalin.Data
 
 	    virtual public PropertyDescriptor GetDefaultProperty()
 		{
-				// Throws when the collection is empty.
-				return(	_props[0]);
+				// The first property, or null when there is none.
+				return(	0 != _props.Count ? _props[0] : null);
 		}
 
     }
