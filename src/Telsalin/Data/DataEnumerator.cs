@@ -28,10 +28,7 @@ namespace Telsalin.Data
 			// read.
 			if (null == current)
 			{
-				DataBoundHandler 
-					l = comm;
-
-				current = l.HandlerGetItem(l._name,index);
+				current = comm.HandlerGetItem(comm._name,index);
 			}
 
 			return(current);
@@ -41,18 +38,14 @@ namespace Telsalin.Data
 	/// Move to the next item
 	virtual public bool MoveNext()
 	{
-		int c = index + 1;
-		int l = count;
-
 		// Index is capped at count, so a finished enumerator stays finished: with count 3, index
 		// moves 0,1,2,3 and then stays at 3 returning false.
-		int i = ((l < c)
-			? l
-			: c);
+		index = ((count < index + 1)
+			? count
+			: index + 1);
 
-		index = i;
 		current = null;
-		return(i < l);
+		return(index < count);
 	}
 
 	/// forget where you are

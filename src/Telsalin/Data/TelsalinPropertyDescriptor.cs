@@ -168,11 +168,9 @@ namespace Telsalin.Data
 	
 	public override object GetValue(object component)
 	{
-	    String s = _name;
-
 	    // Index -1 asks the handler for the whole named item rather than one element of it.
 	    return(((DataBoundHandler)component)
-						.HandlerGetItem(s,-1));
+						.HandlerGetItem(_name,-1));
 	}
 
 	/// <summary>
