@@ -21,7 +21,7 @@ public class TelsalinDatabindAssembly
 
 		_assembly = AppDomain.CurrentDomain.DefineDynamicAssembly
 			(	aname,
-				System.Reflection.Emit.AssemblyBuilderAccess.Run
+				AssemblyBuilderAccess.Run
 			);
         }
 }

@@ -18,9 +18,7 @@ namespace Telsalin.Data
 	{
 		get
 		{
-			return(	(_BindAllowEdit != 0)
-				? true
-				: false);
+			return(_BindAllowEdit != 0);
 		}
 
 		set
@@ -265,9 +263,7 @@ namespace Telsalin.Data
 
 	virtual public bool Contains(object value)
 	{
-			return((-1 == HandlerIndexOf(value))
-				? false
-				: true);
+			return(-1 != HandlerIndexOf(value));
 	}
 
 

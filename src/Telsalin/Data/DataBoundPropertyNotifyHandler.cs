@@ -55,7 +55,7 @@ namespace Telsalin.Data
 		if (0 != info->type)
 		    t = (Type)APL.GetSavedObject(info->type);
 			else
-			    t = typeof(System.Object);
+			    t = typeof(object);
 
 		_props = GetMyProperties(	t,
 					&info->names);

@@ -18,8 +18,6 @@ namespace Telsalin.Data
 		AssemblyName loaderName = null;
 		AssemblyName telsalinDataName = null;
 
-		telsalinDataName = null;
-
 		// lazy, don't try to load it every time, if we fail...
 		if (0 == tried)
 		{
@@ -34,7 +32,7 @@ namespace Telsalin.Data
 
 				// Any failure is swallowed and leaves the result null, so callers must check for
 				// null.
-				ass = System.Reflection.Assembly.Load(telsalinDataName);
+				ass = Assembly.Load(telsalinDataName);
 			}
 			catch (Exception)
 			{
