@@ -31,7 +31,7 @@ namespace Telsalin.Data
 
 	unsafe protected DataBoundHandler
 	(
-		sTelsalinInterfaces* _sdyalog,
+		sTelsalinInterfaces* sdyalog,
 		int id,
 		int create,
 		int changed,
@@ -39,7 +39,7 @@ namespace Telsalin.Data
 		string name
 	)
 	{
-		HandlerInit(_sdyalog, id, create, changed, canchange, name);
+		HandlerInit(sdyalog, id, create, changed, canchange, name);
 	}
 
 	unsafe protected void HandlerInit

@@ -95,7 +95,7 @@ namespace Telsalin.Data
 
 
 	    //
-	    // ICustomBinding...
+	    // ICustomTypeDescriptor...
 	    //
 	    virtual public AttributeCollection GetAttributes()
 	    {

@@ -8,14 +8,14 @@ namespace Telsalin.Data
 	private object	current;	// Current item
 	private int	index;	// index of current item
 	private int	count;	// item count
-	private DataBoundHandler comm;	// comm object
+	private DataBoundHandler handler;	// the bound handler
 
 	// Constructor
         internal DataEnumerator(	int _count,
-					DataBoundHandler _comm)
+					DataBoundHandler _handler)
         {
 			count = _count;
-			comm = _comm;
+			handler = _handler;
 			Reset();
 	}
 
@@ -28,7 +28,7 @@ namespace Telsalin.Data
 			// read.
 			if (null == current)
 			{
-				current = comm.HandlerGetItem(comm._name,index);
+				current = handler.HandlerGetItem(handler._name,index);
 			}
 
 			return(current);

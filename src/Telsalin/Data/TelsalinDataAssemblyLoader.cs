@@ -11,7 +11,7 @@ namespace Telsalin.Data
 	/// cached null.
 	/// </summary>
 	private static int tried = 0;
-	private static Assembly ass = null;
+	private static Assembly assembly = null;
 
 	internal static Assembly Load()
 	{
@@ -32,13 +32,13 @@ namespace Telsalin.Data
 
 				// Any failure is swallowed and leaves the result null, so callers must check for
 				// null.
-				ass = Assembly.Load(telsalinDataName);
+				assembly = Assembly.Load(telsalinDataName);
 			}
 			catch (Exception)
 			{
 			}
 		}
-		return(ass);
+		return(assembly);
 	}
     }
 }
